@@ -139,6 +139,15 @@ public class EnemyController : MonoBehaviour, Damagable
 		targetDamagable.damage(baseDamage);
 	}
 
+	/// <summary>
+	/// Driven by the attack animation's event, like damageTarget.
+	/// </summary>
+	void launchRocket()
+	{
+		EnemyRocketController newRocket = (EnemyRocketController)Instantiate(rocket, rocketStart.transform.position, rocketStart.transform.rotation);
+		newRocket.activate((target.transform.position - rocketStart.transform.position).normalized);
+	}
+
 	public void damage(float amount)
 	{
 		// Once below 1 hit point, further damage is ignored, so the score event fires only once.

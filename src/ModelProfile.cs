@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Stores the car's look in PlayerPrefs; each getter writes and saves a default on first read.
 /// </summary>
-public class ModelProfile
+public class ModelProfile : BaseProfile
 {
 	public int maxLevels = 20;
 
@@ -58,17 +58,6 @@ public class ModelProfile
 	static string SerializeColor(Color color){
 		// Example: opaque red gives "1:0:0:1".
 		return color.r + ":" + color.g + ":" + color.b + ":" + color.a;
-	}
-
-	public void save (){
-		PlayerPrefs.Save ();
-	}
-
-	public enum Controls {
-		UNDEFINED,
-		ACCELEROMETR,
-		SLIDE,
-		ROTATE
 	}
 
 }

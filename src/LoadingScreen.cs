@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LoadingScreen {
+
+	public static void ShowLoadingScreen () {
+		Application.LoadLevel ("Game");
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MSound : MonoBehaviour {
+
+	public void play () {
+		GetComponent<AudioSource> ().Play ();
+	}
+}
