@@ -238,7 +238,7 @@ public static class Host
     // The active object of that name, or else an inactive one.
     public static GameObject Find(string name)
     {
-        return Engine.objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).First();
+        return Engine.objects.Where(o => o.name == name).OrderBy(o => !o.activeInHierarchy).FirstOrDefault() ?? throw new ArgumentException("no object is named " + name);
     }
 
     static Collider ColliderOf(GameObject o)
