@@ -262,7 +262,11 @@ public static class Host
                     }
                     break;
                 case "press": Find(w[1]).SendMessage("OnMouseDown"); break;
-                case "release": Find(w[1]).SendMessage("OnMouseUpAsButton"); Find(w[1]).SendMessage("OnMouseUp"); break;
+                case "release":
+                    GameObject button = Find(w[1]);
+                    button.SendMessage("OnMouseUpAsButton");
+                    button.SendMessage("OnMouseUp");
+                    break;
                 case "cancel": Find(w[1]).SendMessage("OnMouseUp"); break;
                 case "tap": return Command("press " + w[1]) && Command("release " + w[1]);
                 case "touch":
