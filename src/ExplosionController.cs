@@ -24,7 +24,10 @@ public class ExplosionController : MonoBehaviour
 		if (other.gameObject.tag.Equals("Enemy"))
 		{
 			Damagable target = other.gameObject.GetComponent<MonoBehaviour>() as Damagable;
-			target.damage(100f);
+			if (target != null)
+			{
+				target.damage(100f);
+			}
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class MineController : MonoBehaviour, Damagable {
 		// blows the mine up.
 		if (hp > 0) {
 			hp -= amount;
-			damagableFeature.fireEvent (amount, 0);
+			damagableFeature.fireEvent (amount, hp);
 		}
 		if (hp < 1) {
 			blowUp ();

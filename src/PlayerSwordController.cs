@@ -31,9 +31,8 @@ public class PlayerSwordController : MonoBehaviour {
 			if (bloodSpark != null) {
 				ParticleSystem obj = (ParticleSystem)Instantiate (bloodSpark, swordEdge.transform.position, gameObject.transform.rotation);
 				obj.Play ();
-				// Destroy on the ParticleSystem removes only that component after 2 seconds, not
-				// its GameObject.
-				Destroy (obj, 2);
+				// The blood spark's object is removed after 2 seconds.
+				Destroy (obj.gameObject, 2);
 			}
 		}
 	}

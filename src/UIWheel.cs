@@ -58,7 +58,7 @@ public class UIWheel : MonoBehaviour {
 	
 	void FixedUpdate () {
 		// Reapplies hiding if something turned the controls back on.
-		if (WheelJoystick.gameObject.activeSelf == gameObject.renderer.enabled) {
+		if (WheelJoystick != null && WheelJoystick.gameObject.activeSelf == gameObject.renderer.enabled) {
 			HideUseLessControls ();
 		}
 		gameObject.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, currWheelState));

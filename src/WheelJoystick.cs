@@ -133,7 +133,7 @@ public class WheelJoystick : MonoBehaviour {
                 for (int i = 0; i < tCount; i++)
                 {
                     Touch t = Input.GetTouch(i);
-                    if (t.phase == TouchPhase.Began && TouchOccured(t.position) && myFingerId == -1)
+                    if (t.phase == TouchPhase.Began && myFingerId == -1 && TouchOccured(t.position))
                     {
                         myFingerId = t.fingerId;
 
@@ -149,7 +149,7 @@ public class WheelJoystick : MonoBehaviour {
             for (int i = 0; i < tCount; i++)
             {
                 Touch t = Input.GetTouch(i);
-                if (myFingerId == t.fingerId && t.phase == TouchPhase.Ended )
+                if (myFingerId == t.fingerId && (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled))
                 {
                     ResetJoystickPosition();
                     isLifted = true;
@@ -299,6 +299,8 @@ public class WheelJoystick : MonoBehaviour {
 
         Debug.Log("Wheel angle = " + currWheelAngle);
 
+        // The knob is placed from the base centre, where the touch began.
+        normalized = screenPointInUnits - invokeTouchPosition;
         //Magnitude. We will use sqrMagnitude as it is faster and sufficient enough for our purpose
         if (normalized.sqrMagnitude <= joystickBaseRadius * joystickBaseRadius)
         {
@@ -308,7 +310,7 @@ public class WheelJoystick : MonoBehaviour {
         else
         {
             // Beyond the base radius, the knob stays on the base's rim in the touch's direction.
-            joystickTransform.localPosition = invokeTouchPosition + resultVector2 * joystickBaseRadius;
+            joystickTransform.localPosition = invokeTouchPosition + normalized.normalized * joystickBaseRadius;
             normalized.Normalize();
         }
       

@@ -115,6 +115,8 @@ public class CombatTests
         Assert.Equal(80f, Player.getHP());
         Play.Run("stay Explosion(Clone) Enemy(Clone)", "stay Explosion(Clone) Enemy(Clone)");
         Assert.Equal(50f, enemy.hitPoints);
+        // An enemy that can't be damaged, such as an AI car, is passed over.
+        Assert.DoesNotContain("Exception", Play.Output("stay Explosion(Clone) AICar"));
     }
 
     [Fact]

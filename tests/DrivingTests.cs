@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +19,10 @@ public class DrivingTests
         Assert.Equal(15f, Wheel("WheelFL").steerAngle, 3);
         Play.Run("touch 0 Ended 450 200", "frames 30");
         Assert.Equal(0f, Wheel("WheelFL").steerAngle, 3);
+        // A wheel without the rotating control still steers.
+        Play.Get<UIWheel>("UIWheel").WheelJoystick = null;
+        Play.Run("touch 0 Began 400 200", "frames 1", "touch 0 Moved 450 200", "frames 30");
+        Assert.Equal(15f, Wheel("WheelFL").steerAngle, 3);
     }
 
     [Fact]
@@ -40,6 +42,10 @@ public class DrivingTests
         Play.Run("touch 0 Began 100 100", "frames 1", "touch 0 Moved 150 100", "frames 1", "touch 0 Moved 150 150", "frames 1");
         Assert.Equal(10f, Play.AngleZ(Host.Find("Wheel").transform), 3);
         Play.Run("touch 0 Ended 150 150", "frames 400");
+        Assert.Equal(0f, Play.AngleZ(Host.Find("Wheel").transform), 1);
+        // A touch the system cancels lets go too.
+        Play.Run("touch 0 Began 100 100", "frames 1", "touch 0 Moved 150 100", "frames 1", "touch 0 Moved 150 150", "frames 1");
+        Play.Run("touch 0 Canceled 150 150", "frames 400");
         Assert.Equal(0f, Play.AngleZ(Host.Find("Wheel").transform), 1);
     }
 
@@ -95,12 +101,7 @@ public class DrivingTests
         Assert.Equal(1.2f, engine.engineSource.pitch, 3);
         Assert.True(engine.smoke.activeSelf);
         engine.GUIenabled = true;
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        Play.Run("frames 1");
-        Console.SetOut(console);
-        Assert.Contains("Engine rpm = -100", output.ToString());
+        Assert.Contains("Engine rpm = -100", Play.Output("frames 1"));
     }
 
     [Fact]

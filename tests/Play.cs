@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,17 @@ static class Play
     public static bool Run(params string[] lines)
     {
         return lines.All(Host.Command);
+    }
+
+    // What the lines print.
+    public static string Output(params string[] lines)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        Run(lines);
+        Console.SetOut(console);
+        return output.ToString();
     }
 
     public static T Get<T>(string name) where T : Component
