@@ -227,12 +227,12 @@ public class WheelJoystick : MonoBehaviour {
         transformCache.localPosition = snapPosition;
 
         //Initial local variable calculation
-        SpriteRenderer sp = joystickBase.renderer as SpriteRenderer;
-        joystickBaseRadius = sp.bounds.extents.x;
-        SpriteRenderer sp1 = wheel.renderer as SpriteRenderer;
-        if(sp1 != null)
+        SpriteRenderer baseSprite = joystickBase.renderer as SpriteRenderer;
+        joystickBaseRadius = baseSprite.bounds.extents.x;
+        SpriteRenderer wheelSprite = wheel.renderer as SpriteRenderer;
+        if(wheelSprite != null)
         {
-            wheelRadius = sp1.bounds.extents.x;
+            wheelRadius = wheelSprite.bounds.extents.x;
         }
     }
 
@@ -270,11 +270,11 @@ public class WheelJoystick : MonoBehaviour {
         ScreenPointToRelativeFrustumPoint(desiredPosition);
 
         Vector3 normalized = screenPointInUnits - wheel.transform.localPosition;
-        Vector3 resultVector2 = normalized.normalized;
+        Vector3 direction = normalized.normalized;
       
         // Atan gives only -90 to 90 degrees, so the angle jumps about 180 degrees when x changes
         // sign. The 90-degree check below drops those jumps.
-        float angle = Mathf.Atan(resultVector2.y / resultVector2.x)*180/Mathf.PI;
+        float angle = Mathf.Atan(direction.y / direction.x)*180/Mathf.PI;
         if (!isSteering)
         {
             // The first move only sets the baseline, so it adds no turn.

@@ -7,8 +7,8 @@ public class WheelPanelController : AbstractPanelController
 {
 	protected override void InitPanel ()
 	{
-		Transform colorsBtn =  this.transform.FindChild("WheelBtn");
-		MSwitchButton switchButton = colorsBtn.gameObject.GetComponent<MSwitchButton>();
+		Transform wheelBtn =  this.transform.FindChild("WheelBtn");
+		MSwitchButton switchButton = wheelBtn.gameObject.GetComponent<MSwitchButton>();
 		// Starts on the wheel already shown so the button and the model match.
 		switchButton.setState (modelController.tempWheelId);
 		switchButton.button.onClick += (MButton target) => {
