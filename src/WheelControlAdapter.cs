@@ -48,7 +48,7 @@ public class WheelControlAdapter : MonoBehaviour {
 			reverseButton.onClick += (MButton target) => {
 				// Each tap toggles reverse.
 				reverse = !reverse;
-				player.SetReverse((reverse));
+				player.SetReverse(reverse);
 			};
 		}
 

@@ -160,11 +160,9 @@ public class WheelJoystick : MonoBehaviour {
             }
             if (!isLifted)
             {
-                int fingerId = myFingerId;
-
-                if (fingerId != -1)
+                if (myFingerId != -1)
                 {
-                    Debug.Log(fingerId);
+                    Debug.Log(myFingerId);
                     // Index lookup by finger id, because a touch's index in the list can change
                     // from frame to frame.
                     TweakJoystick(Input.GetTouch(FindMyFingerId()).position);
