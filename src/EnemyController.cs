@@ -132,7 +132,7 @@ public class EnemyController : MonoBehaviour, Damagable
 	}
 
 	/// <summary>
-	/// No caller is shown in the code; it may be driven by an animation event.
+	/// Called by the attack animation's event.
 	/// </summary>
 	void damageTarget()
 	{
