@@ -308,8 +308,8 @@ public class WheelJoystick : MonoBehaviour {
         else
         {
             // Beyond the base radius, the knob stays on the base's rim in the touch's direction.
-            joystickTransform.localPosition = invokeTouchPosition + normalized.normalized * joystickBaseRadius;
             normalized.Normalize();
+            joystickTransform.localPosition = invokeTouchPosition + normalized * joystickBaseRadius;
         }
       
     }
